@@ -16,10 +16,8 @@ using torneTec.PlatformObjects.CAN;
 using torneTec.MeasurementModuleConfig;
 using torneTec.PlatformObjects.UITypeEditors;
 using System.Windows.Forms;
-using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib.XGrid;
 using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib;
 using torneTec.Common.InterfaceDefinitions.PlatformManagementLib;
-using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib.MediaMemory;
 using torneTec.InterfaceDefinitions.DeviceInterfaces.CanBasedDAQ;
 using torneTec.PlatformObjects;
 

@@ -18,15 +18,11 @@ using torneTec.PlatformManagement;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformObjects.CAN;
 using torneTec.PlatformObjects.UITypeEditors;
-using torneTec.Runtime.InterfaceLibrary;
 using torneTec.Visualization;
-using torneTec.Visualization.PageEditor.Automation;
 using torneTec.Visualization.PropertyGrid;
 using torneTec.InterfaceDefinitions.DeviceInterfaces.CanBasedDAQ;
 using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib;
-using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib.XGrid;
 using torneTec.Common.InterfaceDefinitions.PlatformManagementLib;
-using torneTec.Common.InterfaceDefinitions.PlatformManagementLib.XGrid;
 
 namespace torneTec.PlatformObjects
 {

@@ -15,14 +15,12 @@ using torneTec.Visualization;
 using torneTec.Visualization.PropertyGrid;
 using torneTec.PlatformBase.Dynamic;
 using torneTec.PlatformObjects.CAN;
-using torneTec.Runtime.InterfaceLibrary;
 using torneTec.PlatformManagement;
 using torneTec.MeasurementModuleConfig;
 using torneTec.PlatformObjects.UITypeEditors;
 using torneTec.InterfaceDefinitions.DeviceInterfaces.CanBasedDAQ;
 using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib;
 using torneTec.Common.InterfaceDefinitions.Common;
-using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib.XGrid;
 using torneTec.Common.InterfaceDefinitions.PlatformManagementLib;
 
 
