@@ -1,9 +1,12 @@
 // Plays the platform host, which can't be had here: creates a CSMPlatform and drives it through
 // each job as the host would, printing what comes back.
 using System;
+using System.ComponentModel;
 
 using torneTec.PlatformBase;
+using torneTec.PlatformManagement;
 using torneTec.PlatformObjects;
+using torneTec.PlatformObjects.CAN;
 
 namespace Example
 {
@@ -25,12 +28,54 @@ namespace Example
             Console.WriteLine("Submodule number:  {0}", device.SubModuleNumber);
             #endregion
 
+            #region wizard pages and property grid (jobs 3 and 4)
+            CANHardware.Plug("CAN 1");
+            CANHardware.Plug("CAN 2");
+            PrintWizardPages(platform);
+            Console.WriteLine("Property grid:");
+            foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(platform, new Attribute[] { BrowsableAttribute.Yes }))
+            {
+                Console.WriteLine("  [{0}] {1} = {2}", property.Category, property.DisplayName,
+                    property.Converter.ConvertToString(property.GetValue(platform)));
+            }
+            platform.CANSettings.BTR0 = 0x01;
+            Console.WriteLine("BTR0 set to 0x01 for 250 kbit/s");
+            PrintWizardPages(platform);
+            Console.WriteLine("Selected channel:  {0} of {1}", platform.InterfaceSelection.CurrentChannel,
+                string.Join(", ", platform.InterfaceSelection.AvailableChannels));
+            CANHardware.Unplug(platform.InterfaceSelection.CurrentChannel);
+            Console.WriteLine("Selected channel unplugged; now selected: {0} of {1}", platform.InterfaceSelection.CurrentChannel,
+                string.Join(", ", platform.InterfaceSelection.AvailableChannels));
+            #endregion
+
             #region dispose (job 9)
             platform.Dispose();
             Console.WriteLine("Disposed:          {0}", platform.Disposed);
             platform.Dispose();
             Console.WriteLine("Disposed again:    returned at once, still disposed: {0}", platform.Disposed);
             #endregion
+        }
+
+        private static void PrintWizardPages(CSMPlatform platform)
+        {
+            Console.WriteLine("Wizard pages:");
+            foreach (object page in platform.ProvideWizardPages(WizardPurpose.NmmcTransmission4INmmcTransmission5, 0))
+            {
+                DSCANInterfaceSelectionWizardPage selectionPage = page as DSCANInterfaceSelectionWizardPage;
+                DSCANSettingsBTRWizardPage btrPage = page as DSCANSettingsBTRWizardPage;
+                if (selectionPage != null)
+                {
+                    Console.WriteLine("  CAN interface selection: {0}", selectionPage.InterfaceSelection);
+                }
+                else if (btrPage != null)
+                {
+                    Console.WriteLine("  CAN bus timing: BTR0=0x{0:X2} BTR1=0x{1:X2}", btrPage.BTRProperties.BTR0, btrPage.BTRProperties.BTR1);
+                }
+                else
+                {
+                    Console.WriteLine("  {0}", page);
+                }
+            }
         }
     }
 }
