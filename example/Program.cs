@@ -3,6 +3,8 @@
 using System;
 using System.ComponentModel;
 
+using torneTec.InterfaceDefinitions.DeviceInterfaces.CanBasedDAQ;
+using torneTec.MeasurementModuleConfig;
 using torneTec.PlatformBase;
 using torneTec.PlatformManagement;
 using torneTec.PlatformObjects;
@@ -46,6 +48,15 @@ namespace Example
             CANHardware.Unplug(platform.InterfaceSelection.CurrentChannel);
             Console.WriteLine("Selected channel unplugged; now selected: {0} of {1}", platform.InterfaceSelection.CurrentChannel,
                 string.Join(", ", platform.InterfaceSelection.AvailableChannels));
+            #endregion
+
+            #region module configuration (job 5)
+            foreach (int code in new int[] { (int)CANModuleOperationType.DOWNLOAD, (int)CANModuleOperationType.SWITCH2TARGET, 42 })
+            {
+                Console.WriteLine("ConfigureDaqModule({0}):", code);
+                platform.ConfigureDaqModule(code);
+                Console.WriteLine("  module '{0}' configured for {1}", platform.Name, MeasurementModuleConfiguration.GetOperation(platform.Name));
+            }
             #endregion
 
             #region dispose (job 9)
