@@ -59,6 +59,18 @@ namespace Example
             }
             #endregion
 
+            #region device property changes (job 6)
+            platform.XGridUpdate += delegate(object source, string propertyName)
+            {
+                Console.WriteLine("  XGrid update: {0} of '{1}'", propertyName, ((CSMPlatform)source).Name);
+            };
+            Console.WriteLine("Device reports BTR0 changed:");
+            platform.OnSingleDevicePropertyChanged("BTR0");
+            string[] changed = new string[] { "BTR1", "", "CurrentChannel" };
+            Console.WriteLine("Device reports BTR1, an empty name and CurrentChannel changed:");
+            platform.OnMultipleDevicePropertiesChanged(ref changed);
+            #endregion
+
             #region dispose (job 9)
             platform.Dispose();
             Console.WriteLine("Disposed:          {0}", platform.Disposed);

@@ -193,10 +193,8 @@ namespace torneTec.PlatformObjects
         /// <returns>interface property name</returns>
         public string DevicePropertyNameToInterfacePropertyName(string DevicePropertyName)
         {
-            // Every input maps to the empty string, so the change handlers never call
-            // UpdateXGridProperty.
             string InterfacePropertyName = "";
-            InterfacePropertyName = "";
+            InterfacePropertyName = DevicePropertyName;
 
             return InterfacePropertyName;
         }
