@@ -2,6 +2,9 @@
 // each job as the host would, printing what comes back.
 using System;
 using System.ComponentModel;
+using System.Threading;
+
+using torneTec.Common.Automation;
 
 using torneTec.InterfaceDefinitions.DeviceInterfaces.CanBasedDAQ;
 using torneTec.MeasurementModuleConfig;
@@ -14,6 +17,8 @@ namespace Example
 {
     internal static class Program
     {
+        private static int s_EventCount = 0;
+
         [STAThread]
         private static void Main()
         {
@@ -71,12 +76,82 @@ namespace Example
             platform.OnMultipleDevicePropertiesChanged(ref changed);
             #endregion
 
+            #region platform events and automation from any thread (jobs 7 and 8)
+            EventHandler<EventArgs> plugged = PrintEvent("PlatformPlugged");
+            platform.PlatformConnected += PrintEvent("PlatformConnected");
+            platform.PlatformDisconnected += PrintEvent("PlatformDisconnected");
+            platform.PlatformPlugged += plugged;
+            platform.PlatformUnplugged += PrintEvent("PlatformUnplugged");
+            platform.PlatformMeasurementDataLost += PrintEvent("PlatformMeasurementDataLost");
+            platform.PlatformMeasurementStarting += PrintEvent("PlatformMeasurementStarting");
+            platform.PlatformMeasurementStartingFailed += PrintEvent("PlatformMeasurementStartingFailed");
+            platform.PlatformMeasurementStarted += PrintEvent("PlatformMeasurementStarted");
+            platform.PlatformMeasurementStopped += PrintEvent("PlatformMeasurementStopped");
+
+            Thread client = new Thread(delegate()
+            {
+                Automate(platform);
+            });
+            client.Start();
+            client.Join();
+
+            Console.WriteLine("The device reports plugged, data lost and unplugged:");
+            platform.OnPlatformPlugged();
+            platform.OnPlatformMeasurementDataLost();
+            platform.OnPlatformUnplugged();
+            platform.PlatformPlugged -= plugged;
+            Console.WriteLine("PlatformPlugged handler removed; the device reports plugged again:");
+            int eventsBefore = s_EventCount;
+            platform.OnPlatformPlugged();
+            Console.WriteLine("    events fired: {0}", s_EventCount - eventsBefore);
+            #endregion
+
             #region dispose (job 9)
             platform.Dispose();
             Console.WriteLine("Disposed:          {0}", platform.Disposed);
             platform.Dispose();
             Console.WriteLine("Disposed again:    returned at once, still disposed: {0}", platform.Disposed);
             #endregion
+        }
+
+        /// <summary>
+        /// Goes through IPmCSMPlatform as an automation client on its own thread would.
+        /// </summary>
+        private static void Automate(IPmCSMPlatform automation)
+        {
+            Console.WriteLine("Automation client on an {0} thread:", Thread.CurrentThread.GetApartmentState());
+            Console.WriteLine("  Name = {0}", automation.Name);
+            Console.WriteLine("  ConnectionState = {0}", automation.ConnectionState);
+            Console.WriteLine("  StartMeasurement while disconnected:");
+            automation.StartMeasurement();
+            Console.WriteLine("  Connect:");
+            automation.Connect();
+            Console.WriteLine("  ConnectionState = {0}", automation.ConnectionState);
+            Console.WriteLine("  CanStartMeasurement = {0}", automation.CanStartMeasurement());
+            Console.WriteLine("  StartMeasurement:");
+            automation.StartMeasurement();
+            Console.WriteLine("  MeasurementState = {0}", automation.MeasurementState);
+            Console.WriteLine("  StopMeasurement:");
+            automation.StopMeasurement();
+            Console.WriteLine("  MeasurementState = {0}", automation.MeasurementState);
+            Console.WriteLine("  CanStartOnlineCalibration = {0}", automation.CanStartOnlineCalibration());
+            automation.StartOnlineCalibration();
+            Console.WriteLine("  StartOnlineCalibration, then CanStopOnlineCalibration = {0}", automation.CanStopOnlineCalibration());
+            automation.StopOnlineCalibration();
+            Console.WriteLine("  StopOnlineCalibration, then CanStopOnlineCalibration = {0}", automation.CanStopOnlineCalibration());
+            Console.WriteLine("  Disconnect:");
+            automation.Disconnect();
+            Console.WriteLine("  ConnectionState = {0}", automation.ConnectionState);
+        }
+
+        private static EventHandler<EventArgs> PrintEvent(string eventName)
+        {
+            return delegate(object sender, EventArgs e)
+            {
+                Interlocked.Increment(ref s_EventCount);
+                Console.WriteLine("    event {0} on an {1} thread{2}", eventName, Thread.CurrentThread.GetApartmentState(),
+                    AutomationFlag.IsSet ? ", automation call" : "");
+            };
         }
 
         private static void PrintWizardPages(CSMPlatform platform)
