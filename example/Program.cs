@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Threading;
 
 using torneTec.Common.Automation;
-
 using torneTec.InterfaceDefinitions.DeviceInterfaces.CanBasedDAQ;
 using torneTec.MeasurementModuleConfig;
 using torneTec.PlatformBase;

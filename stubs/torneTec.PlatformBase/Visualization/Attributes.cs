@@ -8,24 +8,13 @@ using System.Resources;
 namespace torneTec.Visualization
 {
     /// <summary>
-    /// The help topic of a property.
+    /// The help topic of a property; the stand-in host shows no help.
     /// </summary>
     [AttributeUsage(AttributeTargets.All)]
     public sealed class HelpIDAttribute : Attribute
     {
-        private readonly int m_HelpID;
-
         public HelpIDAttribute(int helpID)
         {
-            m_HelpID = helpID;
-        }
-
-        public int HelpID
-        {
-            get
-            {
-                return m_HelpID;
-            }
         }
     }
 }
@@ -107,34 +96,14 @@ namespace torneTec.Visualization.PropertyGrid
     }
 
     /// <summary>
-    /// Binds a property to the value of another property of the same object.
+    /// Binds a property to the value of another property of the same object; the stand-in
+    /// property grid applies no binding.
     /// </summary>
     [AttributeUsage(AttributeTargets.Property)]
     public sealed class DependencyInvokeBindingAttribute : Attribute
     {
-        private readonly string m_PropertyName;
-        private readonly object m_Value;
-
         public DependencyInvokeBindingAttribute(string propertyName, object value)
         {
-            m_PropertyName = propertyName;
-            m_Value = value;
-        }
-
-        public string PropertyName
-        {
-            get
-            {
-                return m_PropertyName;
-            }
-        }
-
-        public object Value
-        {
-            get
-            {
-                return m_Value;
-            }
         }
     }
 }
