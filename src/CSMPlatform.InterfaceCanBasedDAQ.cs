@@ -172,11 +172,16 @@ namespace torneTec.PlatformObjects
             }
             // The device is addressed by this platform's Name, so the name must match the
             // configured module.
-            MeasurementModuleConfiguration.ConfigureDaqDevice(this.Name, moduletype, ipro);
+            try
+            {
+                MeasurementModuleConfiguration.ConfigureDaqDevice(this.Name, moduletype, ipro);
 
-            ipro.Progress(100);
-            // If ConfigureDaqDevice throws, this line is skipped and the progress bar stays open.
-            ipro.CloseProgressbar();
+                ipro.Progress(100);
+            }
+            finally
+            {
+                ipro.CloseProgressbar();
+            }
         }
 
 
