@@ -35,7 +35,7 @@ namespace torneTec.PlatformObjects
     {
         #region IConnectionDeviceEvents Members
 
-        #region position3: event fires
+        #region event fires
         /// <summary>
         /// fires event PlatformConnected after Base event received in IConnectionEvents.
         /// </summary>
@@ -63,12 +63,12 @@ namespace torneTec.PlatformObjects
 			return FireEvent(m_platformUnplugged);
 		}
 
-		#endregion position3: event fires
+		#endregion event fires
 		#endregion IConnectionDeviceEvents Members
 
         #region IMeasurementDeviceEvents Members
 
-        #region position2: callbacks implementation
+        #region callbacks implementation
         /// <summary>
         /// Event receiver.
         /// </summary>
@@ -109,10 +109,10 @@ namespace torneTec.PlatformObjects
             // Fires PlatformMeasurementStopped.
             return FireEvent(m_platformMeasurementStopped);
         }
-        #endregion position2: callbacks implementation
+        #endregion callbacks implementation
         #endregion IMeasurementDeviceEvents Members
 
-        #region position4: events
+        #region events
 
 		/// <summary>
 		/// Lock-free accessor: build the combined delegate, then publish it only if the field still
@@ -387,7 +387,7 @@ namespace torneTec.PlatformObjects
                                               ref m_platformMeasurementStopped, newHandler, priorHandler));
             }
         }
-        #endregion position4: events
+        #endregion events
     }
 }
 #pragma warning restore
