@@ -130,8 +130,7 @@ namespace torneTec.PlatformObjects
         {
             // Fixed identity for this device type; changing it would break matching with
             // configurations that hold the old value.
-            Guid result = new Guid("B79F4841-21A9-40fc-BCC6-92F913E68557");
-            return result;
+            return new Guid("B79F4841-21A9-40fc-BCC6-92F913E68557");
         }
 
         [Browsable(false)]
@@ -195,7 +194,7 @@ namespace torneTec.PlatformObjects
             allPages[1] = btrWizPage;
             for (int i = 2; i < allPages.Length; i++)
             {
-                // Shifts the base pages by two; with 3 base pages, allAll has 5 slots and base
+                // Shifts the base pages by two; with 3 base pages, allPages has 5 slots and base
                 // index 0 lands in slot 2.
                 allPages[i] = basePages[i - 2];
             }

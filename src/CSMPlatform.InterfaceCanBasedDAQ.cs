@@ -198,10 +198,7 @@ namespace torneTec.PlatformObjects
         /// <returns>interface property name</returns>
         public string DevicePropertyNameToInterfacePropertyName(string DevicePropertyName)
         {
-            string InterfacePropertyName = "";
-            InterfacePropertyName = DevicePropertyName;
-
-            return InterfacePropertyName;
+            return DevicePropertyName;
         }
 
         /// <summary>
